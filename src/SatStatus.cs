@@ -71,7 +71,6 @@ namespace Torrimex.Navsuite.Applications.Position
 
 		public SatStatus()
 		{
-			InitializeComponent();
 			// Double buffering with all painting in WM_PAINT avoids flicker when the table is
 			// redrawn on every update.
 			this.SetStyle(ControlStyles.UserPaint  | ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer,true);
@@ -98,6 +97,7 @@ namespace Torrimex.Navsuite.Applications.Position
 			}
 
 		    _callResize = false;
+			InitializeComponent();
 		}
 
 		protected override void OnResize(EventArgs e)
