@@ -176,6 +176,7 @@ namespace Torrimex.Navsuite.Applications.Position
 			}
 			else
 				pe.Graphics.DrawString(HDOP_HEADER , _font, rowBrush, _left, ypos);
+			strFmt.Dispose(); headerBrush.Dispose(); rowBrush.Dispose(); rowPen.Dispose();
 		}
 		#endregion
 
@@ -201,8 +202,9 @@ namespace Torrimex.Navsuite.Applications.Position
 			_vertBarSpacing = (int)(_scale * 8);
 
 			// The starting font height is one sixteenth of the control height. For example, 439/16
-			// gives 27 pixels, before the width-fitting loop shrinks it.
-			int fontHeight = (_height)/16; //Divide Into 16 Rows to Start
+			// gives 27 pixels, before the width-fitting loop shrinks it. It starts at 2 pixels at
+			// least, so that the loop's first step leaves a font of 1 pixel.
+			int fontHeight = Math.Max((_height)/16, 2); //Divide Into 16 Rows to Start
 
 			_pen = new Pen(this.ForeColor);
 			_headerFont = new Font(_headerFont.FontFamily, fontHeight, _headerFont.Style, GraphicsUnit.Pixel);
@@ -212,8 +214,9 @@ namespace Torrimex.Navsuite.Applications.Position
 			// Get the text size for each column
 			Graphics g = this.CreateGraphics();
 			// Steps the header font down one pixel per pass until the five measured columns plus
-			// the left margin fit the control width. The font is reduced after measuring, so the
-			// final font is one pixel smaller than the size that fit.
+			// the left margin fit the control width, or the font is down to 1 pixel. The font is
+			// reduced after measuring, so the final font is one pixel smaller than the size last
+			// measured.
 			do
 			{
 				_colWidth[0] = g.MeasureString(_colLabel[0], _headerFont).ToSize().Width;
@@ -225,7 +228,7 @@ namespace Torrimex.Navsuite.Applications.Position
 				fontHeight--;
 				_headerFont = new Font(_headerFont.FontFamily, fontHeight, _headerFont.Style, GraphicsUnit.Pixel);
 
-			}while(_left+_colWidth[0]+_colWidth[1]+_colWidth[2]+_colWidth[3]+_colWidth[4] > _width);
+			}while(fontHeight > 1 && _left+_colWidth[0]+_colWidth[1]+_colWidth[2]+_colWidth[3]+_colWidth[4] > _width);
 
 			// Rows use the same final pixel height as the header, so row pitch and header pitch
 			// scale together.

@@ -165,6 +165,10 @@ namespace Torrimex.Navsuite.Applications.Position.Tests
 			Bitmap resized = Render(satStatus);
 			Assert.True(Same(resized, Render(tall)));
 			Assert.True(Box(resized, null, Row).Height > small.Height);
+
+			// Under 16 pixels high, or too narrow for the labels, the fonts stop at one pixel
+			Render(Make(300, 10));
+			Render(Make(5, 439));
 		}
 	}
 }
