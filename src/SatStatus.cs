@@ -193,7 +193,7 @@ namespace Torrimex.Navsuite.Applications.Position
 			_height = this.Height;
 			// Everything scales from height alone. At 439 pixels high, _scale is 1, so _left is 5
 			// and _top is 10. At 878 pixels, these become 10 and 20.
-			_scale = (double)this.Height / (double)439;
+			_scale = (double)this.Height / 439;
 			//439 is the nominal height of the of the control.  Using this scaling we can scale up/down all properties
 
 			_left = (int)(_scale * 5);
@@ -204,7 +204,7 @@ namespace Torrimex.Navsuite.Applications.Position
 			// The starting font height is one sixteenth of the control height. For example, 439/16
 			// gives 27 pixels, before the width-fitting loop shrinks it. It starts at 2 pixels at
 			// least, so that the loop's first step leaves a font of 1 pixel.
-			int fontHeight = Math.Max((_height)/16, 2); //Divide Into 16 Rows to Start
+			int fontHeight = Math.Max(_height/16, 2); //Divide Into 16 Rows to Start
 
 			_pen = new Pen(this.ForeColor);
 			_headerFont = new Font(_headerFont.FontFamily, fontHeight, _headerFont.Style, GraphicsUnit.Pixel);
